@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using Firebase.Analytics;
+
+public class AnalyticsHelper : MonoBehaviour
+{
+	public static void LogEvent(string eventName)
+	{
+		FirebaseAnalytics.LogEvent(eventName);
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+public class DateTimeUtil
+{
+	public static bool IsChinaTimeZone
+	{
+		get
+		{
+			long ticks = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow).Ticks;
+			return ticks == TimeSpan.FromHours(8).Ticks;
+		}
+	}
+
+	public static double UnixTimeSpan
+	{
+		get
+		{
+			return (DateTime.Now.ToUniversalTime().Ticks-621355968000000000)/10000000d;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyOnAwake : MonoBehaviour
+{
+    void Awake()
+    {
+        Destroy(gameObject);
+    }
+}

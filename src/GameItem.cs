@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class GameItem : MonoBehaviour {
+    public abstract void Spawn(Vector3 pos);
+    public abstract bool IsItemAvailable();
+}

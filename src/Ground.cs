@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Ground : MonoBehaviour
+{
+    public string skyboxName;
+}

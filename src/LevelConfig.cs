@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelConfig : MonoBehaviour {
+
+    public Level[] levels;
+}

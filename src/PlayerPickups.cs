@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerPickups : MonoBehaviour
+{
+    void OnTriggerEnter(Collider other)
+    {
+        // Pick disables the pickup's collider, so each pickup only adds its value once.
+        if (other.GetComponent<Collider>().CompareTag("Pickup"))
+        {            
+            Pickup pickup = other.GetComponent<Collider>().GetComponent<Pickup>();
+            GetComponent<PlayerHealth>().PickValue(pickup.Pick());
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class SkyBallzPanel : MonoBehaviour {
+    public System.Action panelCloseAction;
+
+    public void ShowPanel(System.Action panelCloseAction)
+    {
+        this.panelCloseAction = panelCloseAction;
+        (gameObject as GameObject).SetActive(true);
+    }
+    public void OnClickHome()
+    {
+        ClosePanel();
+    }
+
+    void ClosePanel()
+    {
+        (gameObject as GameObject).SetActive(false);
+        if (panelCloseAction != null)
+        {
+            panelCloseAction.Invoke();
+        }
+    }
+
+    public void onClickBallz()
+    {
+    }
+
+    public void OnClickSky()
+    {
+    }
+
+}

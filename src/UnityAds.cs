@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class UnityAds : MonoBehaviour
+{
+
+    public string iosGameId;
+    public string androidGameId;
+
+    void Start ()
+    {
+        bool testMode = false;
+        #if UNITY_IOS
+        string gameId = iosGameId;
+        #else
+        string gameId = androidGameId;
+        #endif
+        Advertisement.Initialize(gameId, testMode);
+    }
+
+    public bool PlayUnityAd (bool reward, ShowOptions options)
+    {
+        if (Advertisement.IsReady ())
+        {
+            string placementId = reward ? "rewardedVideo" : "video";
+            Advertisement.Show (placementId, options);
+
+            return true;
+        }
+        return false;
+    }
+}
