@@ -10,7 +10,7 @@ public static class AdManagerExtensionVungle
         return admanager.GetComponent<VungleScript>();
     }
 
-    public static bool ShowVungleVideoAd (this AdManager admanager, string preferredPlacementId, bool cancelIfIsNoAdVersion = true)
+    public static bool ShowVungleVideoAd (this AdManager admanager, string preferredPlacementId = null, bool cancelIfIsNoAdVersion = true)
     {
         if (admanager == null || (cancelIfIsNoAdVersion && AdManager.IsNoAdVersion))
         {

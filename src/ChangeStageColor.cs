@@ -17,7 +17,7 @@ public class ChangeStageColor : MonoBehaviour {
     /// </summary>
     void RandomColor()
     {
-        var rendomColor = new Color(this.RandomRange(0, 1), this.RandomRange(0, 1), this.RandomRange(0, 1));
+        var rendomColor = new Color(this.RandomRange(0f, 1f), this.RandomRange(0f, 1f), this.RandomRange(0f, 1f));
         foreach (var colorRenderer in this.GetComponentsInChildren<ColorRenderer>())
         {
             colorRenderer.RenderColor(rendomColor);            

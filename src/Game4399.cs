@@ -23,6 +23,7 @@ public class Game4399 : MonoBehaviour {
 
     void Awake()
     {
+        Instance = this;
         Destroy(this.gameObject);
     }
 

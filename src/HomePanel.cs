@@ -46,7 +46,7 @@ public class HomePanel : MonoBehaviour {
         BallzBadgeNumber = BallzBadgeNumber;
         startButton.SetActive(!autoStart);
         topButtons.SetActive(!autoStart);
-        topButtons.SetActive(!autoStart);
+        bottomButtons.SetActive(!autoStart);
         MainGameController mainGame = GameController.Instance.GetComponent<MainGameController>();
         mainGame.gameHUD.gameObject.SetActive(false);
         if (autoStart)

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class RangeIntSerializable
+{
+    public int start;
+    public int end;
+}

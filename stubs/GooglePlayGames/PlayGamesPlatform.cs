@@ -1,0 +1,171 @@
+// Stand-in for the Google Play Games package: a sign-in service whose local user signs in and whose scores are accepted.
+using System;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        static PlayGamesPlatform instance;
+
+        readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
+
+        static PlayGamesPlatform()
+        {
+            Engine.Resetting += () =>
+            {
+                instance = null;
+                DebugLogEnabled = false;
+            };
+        }
+
+        PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+        {
+        }
+
+        public static bool DebugLogEnabled { get; set; }
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
+                }
+                return instance;
+            }
+        }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            instance = new PlayGamesPlatform(configuration);
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            return Instance;
+        }
+
+        public ILocalUser localUser
+        {
+            get { return user; }
+        }
+
+        public void Authenticate(ILocalUser user, Action<bool> callback)
+        {
+            user.Authenticate(callback);
+        }
+
+        public void Authenticate(ILocalUser user, Action<bool, string> callback)
+        {
+            user.Authenticate(callback);
+        }
+
+        public void ReportScore(long score, string board, Action<bool> callback)
+        {
+            Log("Play Games score " + score + " reported to " + board);
+            if (callback != null)
+            {
+                callback(true);
+            }
+        }
+
+        public void ShowLeaderboardUI()
+        {
+            Debug.Log("Play Games leaderboards shown");
+        }
+
+        public void ShowLeaderboardUI(string leaderboardId)
+        {
+            Debug.Log("Play Games leaderboard shown: " + leaderboardId);
+        }
+
+        public void ShowAchievementsUI()
+        {
+            Debug.Log("Play Games achievements shown");
+        }
+
+        public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+        {
+            if (callback != null)
+            {
+                callback(new IUserProfile[0]);
+            }
+        }
+
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (callback != null)
+            {
+                callback(false);
+            }
+        }
+
+        public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
+        {
+            if (callback != null)
+            {
+                callback(new IAchievementDescription[0]);
+            }
+        }
+
+        public void LoadAchievements(Action<IAchievement[]> callback)
+        {
+            if (callback != null)
+            {
+                callback(new IAchievement[0]);
+            }
+        }
+
+        public IAchievement CreateAchievement()
+        {
+            return null;
+        }
+
+        public void LoadScores(string leaderboardID, Action<IScore[]> callback)
+        {
+            if (callback != null)
+            {
+                callback(new IScore[0]);
+            }
+        }
+
+        public void LoadScores(ILeaderboard board, Action<bool> callback)
+        {
+            if (callback != null)
+            {
+                callback(false);
+            }
+        }
+
+        public ILeaderboard CreateLeaderboard()
+        {
+            return null;
+        }
+
+        public void LoadFriends(ILocalUser user, Action<bool> callback)
+        {
+            if (callback != null)
+            {
+                callback(false);
+            }
+        }
+
+        public bool GetLoading(ILeaderboard board)
+        {
+            return false;
+        }
+
+        internal static void Log(string message)
+        {
+            if (DebugLogEnabled)
+            {
+                Debug.Log(message);
+            }
+        }
+    }
+}

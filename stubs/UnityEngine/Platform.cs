@@ -1,0 +1,236 @@
+// Stand-in for the game engine's platform services (UnityEngine): screen, application, saved preferences, device info, JSON, web and clipboard.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        // Host settings.
+        public static int width { get; set; } = 1080;
+
+        public static int height { get; set; } = 1920;
+    }
+
+    public static class Application
+    {
+        static string dataPath = Path.Combine(Path.GetTempPath(), "ballgame");
+
+        // Host setting; the folder is made when first asked for.
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(dataPath);
+                return dataPath;
+            }
+            set { dataPath = value; }
+        }
+
+        // Host hook: plays the web page that answers ExternalCall (the page calls back with SendMessage).
+        public static Action<string, object[]> WebPage;
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+        }
+
+        public static void ExternalCall(string functionName, params object[] args)
+        {
+            args = args ?? new object[0];
+            var parts = new string[args.Length];
+            for (int i = 0; i < args.Length; i++)
+            {
+                object a = args[i];
+                parts[i] = a is string s ? "\"" + s + "\"" : (a == null ? "null" : Convert.ToString(a, CultureInfo.InvariantCulture));
+            }
+            Debug.Log("ExternalCall: " + functionName + "(" + string.Join(", ", parts) + ")");
+            WebPage?.Invoke(functionName, args);
+        }
+    }
+
+    public static class PlayerPrefs
+    {
+        class Store
+        {
+            public Dictionary<string, int> ints = new Dictionary<string, int>();
+            public Dictionary<string, float> floats = new Dictionary<string, float>();
+            public Dictionary<string, string> strings = new Dictionary<string, string>();
+        }
+
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            WriteIndented = true,
+            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+        };
+
+        static Store store;
+        static string storeFolder;
+
+        static PlayerPrefs()
+        {
+            Engine.Resetting += () =>
+            {
+                store = null;
+                storeFolder = null;
+            };
+        }
+
+        static string FilePath => Path.Combine(Application.persistentDataPath, "prefs.json");
+
+        static Store Current
+        {
+            get
+            {
+                string folder = Application.persistentDataPath;
+                if (store == null || storeFolder != folder)
+                {
+                    storeFolder = folder;
+                    store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath), options) : null;
+                    store = store ?? new Store();
+                }
+                return store;
+            }
+        }
+
+        static void Write()
+        {
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Current, options));
+        }
+
+        static void Remove(Store s, string key)
+        {
+            s.ints.Remove(key);
+            s.floats.Remove(key);
+            s.strings.Remove(key);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            int v;
+            return Current.ints.TryGetValue(key, out v) ? v : defaultValue;
+        }
+
+        public static int GetInt(string key) => GetInt(key, 0);
+
+        public static void SetInt(string key, int value)
+        {
+            Remove(Current, key);
+            Current.ints[key] = value;
+            Write();
+        }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            float v;
+            return Current.floats.TryGetValue(key, out v) ? v : defaultValue;
+        }
+
+        public static float GetFloat(string key) => GetFloat(key, 0f);
+
+        public static void SetFloat(string key, float value)
+        {
+            Remove(Current, key);
+            Current.floats[key] = value;
+            Write();
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            string v;
+            return Current.strings.TryGetValue(key, out v) ? v : defaultValue;
+        }
+
+        public static string GetString(string key) => GetString(key, "");
+
+        public static void SetString(string key, string value)
+        {
+            Remove(Current, key);
+            Current.strings[key] = value;
+            Write();
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Current.ints.ContainsKey(key) || Current.floats.ContainsKey(key) || Current.strings.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            Remove(Current, key);
+            Write();
+        }
+
+        public static void DeleteAll()
+        {
+            store = new Store();
+            storeFolder = Application.persistentDataPath;
+            Write();
+        }
+
+        public static void Save()
+        {
+            Write();
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+
+        public static string deviceUniqueIdentifier =>
+            Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).Substring(0, 32).ToLowerInvariant();
+    }
+
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+
+        public static T FromJson<T>(string json)
+        {
+            return JsonSerializer.Deserialize<T>(json, options);
+        }
+    }
+
+    public class WWW
+    {
+        public WWW(string url)
+        {
+            this.url = url;
+        }
+
+        public string url { get; }
+
+        public string error => "no network";
+
+        public bool isDone => true;
+    }
+
+    public static class GUIUtility
+    {
+        static GUIUtility()
+        {
+            Engine.Resetting += () => systemCopyBuffer = "";
+        }
+
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+}
+
+namespace AOT
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class MonoPInvokeCallbackAttribute : Attribute
+    {
+        public MonoPInvokeCallbackAttribute(Type type)
+        {
+        }
+    }
+}

@@ -1,0 +1,103 @@
+// Stand-in for the game engine's UI types (UnityEngine.UI, UnityEngine.Events): data only, no rendering.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public class UnityEvent
+    {
+        List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            listeners.RemoveAll(l => l == call);
+        }
+
+        public void Invoke()
+        {
+            foreach (var listener in listeners.ToArray())
+            {
+                listener();
+            }
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour
+    {
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Text : MonoBehaviour
+    {
+        string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+
+    public class Image : MonoBehaviour
+    {
+        public Sprite sprite;
+
+        public bool preserveAspect;
+    }
+
+    public class Slider : MonoBehaviour
+    {
+        float m_Value;
+
+        public float minValue = 0f;
+
+        public float maxValue = 1f;
+
+        public float value
+        {
+            get { return m_Value; }
+            set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
+        }
+    }
+
+    public class ScrollRect : MonoBehaviour
+    {
+        public RectTransform content;
+    }
+
+    public class Button : MonoBehaviour
+    {
+        public UnityEvent onClick = new UnityEvent();
+    }
+
+    public class InputField : MonoBehaviour
+    {
+        string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+
+    public class CanvasScaler : MonoBehaviour
+    {
+        public float matchWidthOrHeight;
+    }
+}
