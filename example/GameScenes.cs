@@ -307,6 +307,9 @@ public static class GameScenes
             new SkyboxEntry { name = "Night", skybox = new Material("Night") { color = new Color(0.05f, 0.05f, 0.2f) } },
         };
 
+        // The social center is looked up in the scene (it does not keep itself across scene loads).
+        new GameObject("SocialPlatformCenter").AddComponent<SocialPlatformCenter>();
+
         var fingers = new GameObject("FingerGestures");
         fingers.AddComponent<FingerGestures>();
         fingers.AddComponent<TapRecognizer>();

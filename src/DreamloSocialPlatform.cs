@@ -293,6 +293,11 @@ public partial class DreamloSocialPlatform : MonoBehaviour, ISocialPlatform
             var boardId = dlboard.publicCode;
             LoadScores(boardId, (loadedScores) =>
             {
+                if (loadedScores == null)
+                {
+                    callback.Invoke(false, null);
+                    return;
+                }
                 List<CustomLeaderboardPanel.RankEntry> entries = new List<CustomLeaderboardPanel.RankEntry>();
                 for (int i = 0; i < loadedScores.Length; i++)
                 {
