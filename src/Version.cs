@@ -60,7 +60,7 @@ public class Version
         get
         {
             // Takes the first numeric run found in the OS description string.
-            string version = Regex.Match(SystemInfo.operatingSystem, "[0-9]+(.[0-9]+)*").ToString();
+            string version = Regex.Match(SystemInfo.operatingSystem, "[0-9]+(\\.[0-9]+)*").ToString();
             return new Version(version);
         }
     }

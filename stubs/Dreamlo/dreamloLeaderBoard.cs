@@ -15,7 +15,6 @@ public class dreamloLeaderBoard : MonoBehaviour
 
     static readonly Dictionary<string, List<Score>> server = new Dictionary<string, List<Score>>();
 
-    public string privateCode = "";
     public string publicCode = "";
 
     Score[] loaded;

@@ -104,8 +104,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public int layer { get; set; }
-
         public Scene scene => new Scene(transform.root.gameObject.sceneName);
 
         public bool activeSelf => active;
@@ -316,7 +314,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabledState && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -356,11 +353,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return euler; } set { euler = value; } }
 
-        public Vector3 localEulerAngles { get { return euler; } set { euler = value; } }
-
         public Quaternion rotation { get { return Quaternion.Euler(euler); } set { euler = value.eulerAngles; } }
-
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
         public void Rotate(Vector3 eulers) => euler += eulers;
 
@@ -371,8 +364,6 @@ namespace UnityEngine
         public Transform root => parentTransform == null ? this : parentTransform.root;
 
         public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
@@ -406,7 +397,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -416,9 +406,6 @@ namespace UnityEngine
 
         public RequireComponent(Type type) { m_Type = type; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     public class UnityException : Exception
     {

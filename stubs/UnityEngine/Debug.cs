@@ -17,11 +17,7 @@ namespace UnityEngine
 
         public static void Log(object message) => Write(Convert.ToString(message));
 
-        public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args));
-
         public static void LogWarning(object message) => Write("Warning: " + message);
-
-        public static void LogError(object message) => Write("Error: " + message);
 
         public static void LogException(Exception exception)
         {
@@ -38,6 +34,5 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : fixedDeltaTime * timeScale;
-        public static float unscaledDeltaTime => fixedDeltaTime;
     }
 }

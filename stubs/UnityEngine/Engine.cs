@@ -487,20 +487,16 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name) { tag = source.tag };
             copy.active = source.active;
             map[source] = copy;
             var from = source.transform;
             var to = (RectTransform)copy.transform;
             map[from] = to;
             to.localPosition = from.localPosition;
-            to.localEulerAngles = from.localEulerAngles;
+            to.eulerAngles = from.eulerAngles;
             to.localScale = from.localScale;
-            if (from is RectTransform rect)
-            {
-                to.sizeDelta = rect.sizeDelta;
-                to.anchoredPosition = rect.anchoredPosition;
-            }
+            to.sizeDelta = ((RectTransform)from).sizeDelta;
             foreach (var c in source.components)
             {
                 if (!(c is Transform))

@@ -5,20 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force, Acceleration, Impulse, VelocityChange,
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1;
         [NonSerialized] internal Vector3 force;
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => force += f;
+        public void AddForce(Vector3 f) => force += f;
     }
 
     public class Collider : Component
@@ -55,7 +48,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -126,15 +118,12 @@ namespace UnityEngine
 
         static void Move(Rigidbody body, float dt, List<Collider> colliders)
         {
-            if (!body.isKinematic)
+            if (body.useGravity)
             {
-                if (body.useGravity)
-                {
-                    body.velocity += gravity * dt;
-                }
-                body.velocity += body.force * (dt / body.mass);
-                body.transform.position += body.velocity * dt;
+                body.velocity += gravity * dt;
             }
+            body.velocity += body.force * dt;
+            body.transform.position += body.velocity * dt;
             body.force = Vector3.zero;
             if (body.velocity.y > 0)
             {

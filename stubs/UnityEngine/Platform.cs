@@ -156,29 +156,6 @@ namespace UnityEngine
             Current.strings[key] = value;
             Write();
         }
-
-        public static bool HasKey(string key)
-        {
-            return Current.ints.ContainsKey(key) || Current.floats.ContainsKey(key) || Current.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(Current, key);
-            Write();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            storeFolder = Application.persistentDataPath;
-            Write();
-        }
-
-        public static void Save()
-        {
-            Write();
-        }
     }
 
     public static class SystemInfo
@@ -207,10 +184,6 @@ namespace UnityEngine
         }
 
         public string url { get; }
-
-        public string error => "no network";
-
-        public bool isDone => true;
     }
 
     public static class GUIUtility
