@@ -5,12 +5,18 @@ namespace GoogleMobileAds.Api
 {
     public class BannerView
     {
+        readonly string kind;
         readonly string adUnitId;
         readonly AdSize size;
         readonly AdPosition position;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : this("banner", adUnitId, adSize, position)
         {
+        }
+
+        protected BannerView(string kind, string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.kind = kind;
             this.adUnitId = adUnitId;
             size = adSize;
             this.position = position;
@@ -18,36 +24,19 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("AdMob banner shown: " + adUnitId + " (" + size + ") at " + position + ", " + request);
+            Debug.Log("AdMob " + kind + " shown: " + adUnitId + " (" + size + ") at " + position + ", " + request);
         }
 
         public void Destroy()
         {
-            Debug.Log("AdMob banner closed: " + adUnitId);
+            Debug.Log("AdMob " + kind + " closed: " + adUnitId);
         }
     }
 
-    public class NativeExpressAdView
+    public class NativeExpressAdView : BannerView
     {
-        readonly string adUnitId;
-        readonly AdSize size;
-        readonly AdPosition position;
-
-        public NativeExpressAdView(string adUnitId, AdSize adSize, AdPosition position)
+        public NativeExpressAdView(string adUnitId, AdSize adSize, AdPosition position) : base("native express ad", adUnitId, adSize, position)
         {
-            this.adUnitId = adUnitId;
-            size = adSize;
-            this.position = position;
-        }
-
-        public void LoadAd(AdRequest request)
-        {
-            Debug.Log("AdMob native express ad shown: " + adUnitId + " (" + size + ") at " + position + ", " + request);
-        }
-
-        public void Destroy()
-        {
-            Debug.Log("AdMob native express ad closed: " + adUnitId);
         }
     }
 }

@@ -1,36 +1,28 @@
-// Stand-in for the Google Mobile Ads package: an interstitial that loads on a later frame and closes on the frame after it shows.
+// Stand-in for the Google Mobile Ads package: full-screen ads that load on a later frame and close on the frame after they show.
 using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class InterstitialAd
+    public abstract class FullScreenAd
     {
-        readonly string adUnitId;
+        protected string kind;
+        protected string adUnitId;
         bool loaded;
-        bool destroyed;
+        protected bool destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public InterstitialAd(string adUnitId)
-        {
-            this.adUnitId = adUnitId;
-        }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             Engine.Later(() =>
             {
-                if (destroyed)
+                if (!destroyed)
                 {
-                    return;
-                }
-                loaded = true;
-                if (OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
+                    loaded = true;
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 }
             });
         }
@@ -44,29 +36,41 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded)
             {
-                Debug.Log("AdMob interstitial not loaded: " + adUnitId);
+                Debug.Log("AdMob " + kind + " not loaded: " + adUnitId);
                 return;
             }
             loaded = false;
-            Debug.Log("AdMob interstitial shown: " + adUnitId);
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
+            Debug.Log("AdMob " + kind + " shown: " + adUnitId);
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
             Engine.Later(() =>
             {
-                Debug.Log("AdMob interstitial closed: " + adUnitId);
-                if (OnAdClosed != null)
-                {
-                    OnAdClosed(this, EventArgs.Empty);
-                }
+                Closing();
+                Debug.Log("AdMob " + kind + " closed: " + adUnitId);
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
+        }
+
+        protected virtual void Closing()
+        {
+        }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId)
+        {
+            kind = "interstitial";
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
         }
 
         public void Destroy()
         {
             destroyed = true;
-            loaded = false;
         }
     }
 }

@@ -4,17 +4,11 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
         static RewardBasedVideoAd instance;
 
-        string adUnitId;
-        bool loaded;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
 
         static RewardBasedVideoAd()
         {
@@ -23,63 +17,20 @@ namespace GoogleMobileAds.Api
 
         RewardBasedVideoAd()
         {
+            kind = "rewarded video";
         }
 
-        public static RewardBasedVideoAd Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new RewardBasedVideoAd();
-                }
-                return instance;
-            }
-        }
+        public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            Engine.Later(() =>
-            {
-                loaded = true;
-                if (OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
-                }
-            });
+            Load();
         }
 
-        public bool IsLoaded()
+        protected override void Closing()
         {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-            {
-                Debug.Log("AdMob rewarded video not loaded: " + adUnitId);
-                return;
-            }
-            loaded = false;
-            Debug.Log("AdMob rewarded video shown: " + adUnitId);
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
-            Engine.Later(() =>
-            {
-                if (OnAdRewarded != null)
-                {
-                    OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
-                }
-                Debug.Log("AdMob rewarded video closed: " + adUnitId);
-                if (OnAdClosed != null)
-                {
-                    OnAdClosed(this, EventArgs.Empty);
-                }
-            });
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
         }
     }
 }

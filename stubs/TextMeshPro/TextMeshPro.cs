@@ -7,33 +7,9 @@ namespace TMPro
 
     public class TextMeshPro : MonoBehaviour
     {
-        string m_text = "";
-        Color m_color = new Color(1f, 1f, 1f, 1f);
-        float m_fontSize = 36f;
-        TextAlignmentOptions m_alignment = TextAlignmentOptions.TopLeft;
-
-        public string text
-        {
-            get { return m_text; }
-            set { m_text = value; }
-        }
-
-        public Color color
-        {
-            get { return m_color; }
-            set { m_color = value; }
-        }
-
-        public float fontSize
-        {
-            get { return m_fontSize; }
-            set { m_fontSize = value; }
-        }
-
-        public TextAlignmentOptions alignment
-        {
-            get { return m_alignment; }
-            set { m_alignment = value; }
-        }
+        public string text = "";
+        public Color color = Color.white;
+        public float fontSize = 36f;
+        public TextAlignmentOptions alignment;
     }
 }

@@ -112,50 +112,30 @@ namespace UnityEngine
             s.strings.Remove(key);
         }
 
-        public static int GetInt(string key, int defaultValue)
+        static T Get<T>(Dictionary<string, T> values, string key, T defaultValue)
         {
-            int v;
-            return Current.ints.TryGetValue(key, out v) ? v : defaultValue;
+            T v;
+            return values.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static int GetInt(string key) => GetInt(key, 0);
-
-        public static void SetInt(string key, int value)
+        static void Set<T>(Dictionary<string, T> values, string key, T value)
         {
             Remove(Current, key);
-            Current.ints[key] = value;
+            values[key] = value;
             Write();
         }
 
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float v;
-            return Current.floats.TryGetValue(key, out v) ? v : defaultValue;
-        }
+        public static int GetInt(string key, int defaultValue = 0) => Get(Current.ints, key, defaultValue);
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
+        public static void SetInt(string key, int value) => Set(Current.ints, key, value);
 
-        public static void SetFloat(string key, float value)
-        {
-            Remove(Current, key);
-            Current.floats[key] = value;
-            Write();
-        }
+        public static float GetFloat(string key, float defaultValue = 0f) => Get(Current.floats, key, defaultValue);
 
-        public static string GetString(string key, string defaultValue)
-        {
-            string v;
-            return Current.strings.TryGetValue(key, out v) ? v : defaultValue;
-        }
+        public static void SetFloat(string key, float value) => Set(Current.floats, key, value);
 
-        public static string GetString(string key) => GetString(key, "");
+        public static string GetString(string key, string defaultValue = "") => Get(Current.strings, key, defaultValue);
 
-        public static void SetString(string key, string value)
-        {
-            Remove(Current, key);
-            Current.strings[key] = value;
-            Write();
-        }
+        public static void SetString(string key, string value) => Set(Current.strings, key, value);
     }
 
     public static class SystemInfo

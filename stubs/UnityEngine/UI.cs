@@ -44,13 +44,7 @@ namespace UnityEngine.UI
 
     public class Text : MonoBehaviour
     {
-        string m_Text = "";
-
-        public string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
+        public string text = "";
     }
 
     public class Image : MonoBehaviour
@@ -87,13 +81,7 @@ namespace UnityEngine.UI
 
     public class InputField : MonoBehaviour
     {
-        string m_Text = "";
-
-        public string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
+        public string text = "";
     }
 
     public class CanvasScaler : MonoBehaviour
