@@ -145,7 +145,7 @@ namespace UnityEngine
 
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 
-        public static float Range(float min, float max) => min + (float)(rng.NextDouble() * (1.0000001 * (max - min)));
+        public static float Range(float min, float max) => Math.Min(max, min + (float)(rng.NextDouble() * 1.0000001 * (max - min)));
 
         public static float value => Range(0f, 1f);
     }
