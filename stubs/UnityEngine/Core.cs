@@ -276,8 +276,6 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => owner.CompareTag(t);
 
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-
         public T GetComponent<T>() => owner.GetComponent<T>();
 
         public T[] GetComponents<T>() => owner.GetComponents<T>();
@@ -331,7 +329,7 @@ namespace UnityEngine
         internal IEnumerator routine;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -356,8 +354,6 @@ namespace UnityEngine
         public Quaternion rotation { get { return Quaternion.Euler(euler); } set { euler = value.eulerAngles; } }
 
         public void Rotate(Vector3 eulers) => euler += eulers;
-
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
@@ -390,8 +386,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public class RectTransform : Transform

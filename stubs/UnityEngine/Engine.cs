@@ -166,11 +166,7 @@ namespace UnityEngine
             }
             try
             {
-                var result = m.Invoke(mb, withArgument ? new[] { argument } : null);
-                if (result is IEnumerator routine)
-                {
-                    StartCoroutine(mb, routine);
-                }
+                m.Invoke(mb, withArgument ? new[] { argument } : null);
             }
             catch (TargetInvocationException e)
             {
