@@ -46,14 +46,14 @@ namespace DG.Tweening
         internal static Tweener Vector(Object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             return Play(new TweenerCore<Vector3>(target, getter, setter, endValue, duration,
-                (a, b, t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t),
-                (a, b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z)));
+                Vector3.LerpUnclamped,
+                (a, b) => a + b));
         }
 
         internal static Tweener Colour(Object target, DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
         {
             return Play(new TweenerCore<Color>(target, getter, setter, endValue, duration,
-                (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t),
+                Color.LerpUnclamped,
                 (a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a)));
         }
 
