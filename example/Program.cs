@@ -19,7 +19,7 @@ public static class Program
 
         Engine.Step();
         var slider = UnityEngine.Object.FindObjectOfType<UnityEngine.UI.Slider>();
-        for (int frame = 0; SceneManagement() != "MainGame" && frame < 1000; frame++)
+        for (int frame = 0; ActiveScene() != "MainGame" && frame < 1000; frame++)
         {
             if (frame % 5 == 0 && slider != null)
             {
@@ -27,7 +27,7 @@ public static class Program
             }
             Engine.Step();
         }
-        Say("scene " + SceneManagement() + ", launch " + GameInfo.LaunchTimes + ", best score " + PlayerSettingRW.getPlayerIntValue("BestScoreRecord", 0));
+        Say("scene " + ActiveScene() + ", launch " + GameInfo.LaunchTimes + ", best score " + PlayerSettingRW.getPlayerIntValue("BestScoreRecord", 0));
         Engine.RunUntil(() => GameController.Instance.player != null, 100);
         Engine.RunFrames(5);
         Say("home screen: start button " + (Host.Find("StartButton") != null) + ", badge " + (Host.Find("Badge") != null));
@@ -103,5 +103,5 @@ public static class Program
         return Engine.Errors.Count == 0 ? 0 : 1;
     }
 
-    static string SceneManagement() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+    static string ActiveScene() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 }
