@@ -215,7 +215,6 @@ public static class GameScenes
 
             pickup = Engine.NewPrefab("Pickup");
             pickup.tag = "Pickup";
-            pickup.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
             pickup.AddComponent<BoxCollider>().isTrigger = true;
             pickup.AddComponent<AudioSource>().clip = new AudioClip("Pickup");
             Number(pickup);

@@ -6,7 +6,7 @@ public class DateTimeUtil
 	{
 		get
 		{
-			long ticks = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow).Ticks;
+			long ticks = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).Ticks;
 			return ticks == TimeSpan.FromHours(8).Ticks;
 		}
 	}

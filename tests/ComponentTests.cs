@@ -247,6 +247,13 @@ public class ComponentTests : GameTest
 
         Assert.NotNull(Version.CurrentOSVersion);
         Assert.InRange(DateTimeUtil.UnixTimeSpan - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+        TimeZoneInfo.ClearCachedData();
+        bool china = DateTimeUtil.IsChinaTimeZone;
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
+        Assert.True(china);
 
         var text = NewObject("Label").AddComponent<Text>();
         Assert.True(ArrayContainsExtension.Contains(new[] { 1, 2 }, 2) && !ArrayContainsExtension.Contains(new[] { "a" }, "b"));

@@ -118,6 +118,9 @@ public class GameOverTests : RoundTest
         Assert.True(panel == null);
         StartGame();
         Assert.Equal((id, "Zed"), (DreamloSocialPlatform.playerId, DreamloSocialPlatform.playerName));
+        DreamloSocialPlatform.Instance.ShowLeaderboardUI(Board);
+        Engine.RunFrames(3);
+        Assert.Equal(new[] { "42", "20", "17", "6" }, Object.FindObjectOfType<CustomLeaderboardPanel>().GetComponentsInChildren<PlayerRankItem>().Select(r => r.scoreText.text));
     }
 
     [Fact]

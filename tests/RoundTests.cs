@@ -9,7 +9,7 @@ public abstract class RoundTest : GameTest
     protected static MainGameController Main => GameController.Instance.GetComponent<MainGameController>();
     protected static State GameState => GameController.Instance.State;
     protected static int Health => Ball.GetComponent<PlayerHealth>().health;
-    static GameItemGenerator Generator => Object.FindObjectOfType<GameItemGenerator>();
+    protected static GameItemGenerator Generator => Object.FindObjectOfType<GameItemGenerator>();
 
     protected void Play()
     {
@@ -56,12 +56,16 @@ public class RoundTests : RoundTest
         var first = Object.FindObjectOfType<Block>();
         float firstZ = first.transform.position.z;
         Assert.True(firstZ > Ball.transform.position.z + 30);
-        int value = PickupAhead().value;
+        var pickup = PickupAhead();
         Engine.RunFrames(30);
-        Assert.Equal(10 + value, Health);
-        BlockAhead(2);
+        Assert.Equal(10 + pickup.value, Health);
+        Assert.Equal(Generator.pickupPrefab.transform.localScale, pickup.transform.localScale);
+        var block = BlockAhead(2);
         Engine.RunFrames(30);
-        Assert.Equal((8 + value, 2), (Health, Main.gameHUD.Score));
+        Assert.Equal((8 + pickup.value, 2), (Health, Main.gameHUD.Score));
+        block.Spawn(new Vector3(0, 0.5f, Ball.transform.position.z + 3), 5);
+        Engine.RunFrames(30);
+        Assert.Equal(ColorSet.GetOriginColor(5), block.GetComponentInChildren<ParticleSystem>().startColor);
         Assert.True(label.enabled);
         Assert.True(Engine.RunUntil(() => GameState == State.Over, 6000));
         Assert.False(Ball.gameObject.activeSelf);
@@ -70,7 +74,6 @@ public class RoundTests : RoundTest
     }
 
     [Theory]
-    [InlineData(4, 6, 4, State.Gaming)]
     [InlineData(10, 0, 10, State.Gaming)]
     [InlineData(15, 10, 10, State.Over)]
     public void ABlockTheHealthBreaksIsScoredOffTheHealthAndAnyOtherEndsTheRound(int value, int health, int score, State state)

@@ -1,6 +1,9 @@
-// Stand-in for the dreamlo leaderboard client and its server: each player's best score, kept in memory per public code; answers arrive on a later frame.
+// Stand-in for the dreamlo leaderboard client and its server: each player's best score per public code, kept in
+// dreamlo.json in the data folder; answers arrive on a later frame.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 
 public class dreamloLeaderBoard : MonoBehaviour
@@ -13,17 +16,11 @@ public class dreamloLeaderBoard : MonoBehaviour
         public string shortText;
     }
 
-    static readonly Dictionary<string, List<Score>> server = new Dictionary<string, List<Score>>();
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
     public string publicCode = "";
 
     Score[] loaded;
-    int request;
-
-    static dreamloLeaderBoard()
-    {
-        Engine.Resetting += server.Clear;
-    }
 
     public static void SeedScore(string publicCode, string playerName, int score, int seconds, string shortText)
     {
@@ -38,15 +35,8 @@ public class dreamloLeaderBoard : MonoBehaviour
     public void LoadScores()
     {
         loaded = null;
-        int sent = ++request;
         string code = publicCode;
-        Engine.Later(() =>
-        {
-            if (sent == request)
-            {
-                loaded = Board(code).OrderByDescending(s => s.score).ToArray();
-            }
-        });
+        Engine.Later(() => loaded = Board(Server(), code).OrderByDescending(s => s.score).ToArray());
     }
 
     public string[] ToStringArray()
@@ -63,27 +53,40 @@ public class dreamloLeaderBoard : MonoBehaviour
         return loaded == null ? null : (Score[])loaded.Clone();
     }
 
+    static string FilePath => Path.Combine(Application.persistentDataPath, "dreamlo.json");
+
+    static Dictionary<string, List<Score>> Server()
+    {
+        return File.Exists(FilePath)
+            ? JsonSerializer.Deserialize<Dictionary<string, List<Score>>>(File.ReadAllText(FilePath), options)
+            : new Dictionary<string, List<Score>>();
+    }
+
     // The server keeps one entry per player: the best score with its time, and the short text of the latest report.
     static void Store(string publicCode, string playerName, int score, int seconds, string shortText)
     {
-        List<Score> board = Board(publicCode);
+        var server = Server();
+        List<Score> board = Board(server, publicCode);
         int index = board.FindIndex(s => s.playerName == playerName);
         if (index < 0)
         {
             board.Add(new Score { playerName = playerName, score = score, seconds = seconds, shortText = shortText });
-            return;
         }
-        Score entry = board[index];
-        if (score > entry.score)
+        else
         {
-            entry.score = score;
-            entry.seconds = seconds;
+            Score entry = board[index];
+            if (score > entry.score)
+            {
+                entry.score = score;
+                entry.seconds = seconds;
+            }
+            entry.shortText = shortText;
+            board[index] = entry;
         }
-        entry.shortText = shortText;
-        board[index] = entry;
+        File.WriteAllText(FilePath, JsonSerializer.Serialize(server, options));
     }
 
-    static List<Score> Board(string publicCode)
+    static List<Score> Board(Dictionary<string, List<Score>> server, string publicCode)
     {
         string key = publicCode ?? "";
         List<Score> board;

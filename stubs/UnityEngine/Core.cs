@@ -197,13 +197,14 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, list, includeInactive);
+            Collect(this, list, includeInactive, true);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
+        // The object it is called on is always searched; includeInactive decides only which children are.
+        static void Collect<T>(GameObject go, List<T> list, bool includeInactive, bool self = false)
         {
-            if (!includeInactive && !go.activeInHierarchy)
+            if (!self && !includeInactive && !go.activeInHierarchy)
             {
                 return;
             }
