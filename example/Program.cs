@@ -1,7 +1,6 @@
 // Runs the game from the loading screen through one round, the game over panel and the
 // leaderboard, playing the user's part. Usage: Example [data folder] [random seed]
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static class Program

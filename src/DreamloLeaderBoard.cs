@@ -6,10 +6,9 @@ public class DreamloLeaderBoard : ILeaderboard
 
     public DreamloLeaderBoard()
     {
-        scores = new IScore[0];
     }
 
-    public DreamloLeaderBoard(dreamloLeaderBoard board) : this()
+    public DreamloLeaderBoard(dreamloLeaderBoard board)
     {
         id = board.publicCode;
         title = "CLBTitle";
@@ -19,25 +18,9 @@ public class DreamloLeaderBoard : ILeaderboard
 
     public string title { get; private set; }
 
-    public UserScope userScope { get; set; }
-
-    public Range range { get; set; }
-
     public TimeScope timeScope { get; set; }
 
-    public bool loading { get; private set; }
-
     public IScore localUserScore { get; private set; }
-
-    public IScore[] scores { get; private set; }
-
-    public uint maxRange
-    {
-        get
-        {
-            return (uint)scores.Length;
-        }
-    }
 
     public void SetUserFilter(string[] userIDs)
     {
@@ -46,22 +29,19 @@ public class DreamloLeaderBoard : ILeaderboard
 
     public void LoadScores(System.Action<bool> callback)
     {
-        loading = true;
         DreamloSocialPlatform.Instance.LoadScores(id, (loadedScores) =>
         {
-            loading = false;
             if (loadedScores == null)
             {
                 callback.Invoke(false);
                 return;
             }
-            scores = loadedScores;
-            localUserScore = FindUserScore(userFilter != null && userFilter.Length > 0 ? userFilter[0] : DreamloSocialPlatform.playerId);
+            localUserScore = FindUserScore(loadedScores, userFilter != null && userFilter.Length > 0 ? userFilter[0] : DreamloSocialPlatform.playerId);
             callback.Invoke(true);
         });
     }
 
-    IScore FindUserScore(string userId)
+    IScore FindUserScore(IScore[] scores, string userId)
     {
         foreach (var score in scores)
         {

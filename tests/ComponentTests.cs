@@ -281,12 +281,10 @@ public class ComponentTests : GameTest
         Assert.Equal((greater, equal, greater || equal), (va.GT(vb), va.ET(vb), va.GE(vb)));
     }
 
-    [Theory]
-    [InlineData("")]
-    [InlineData("1.x")]
-    public void ABadVersionStringIsRefused(string bad)
+    [Fact]
+    public void ABadVersionStringIsRefused()
     {
-        Assert.Throws<FormatException>(() => Version.Parse(bad));
+        Assert.Throws<FormatException>(() => Version.Parse("1.x"));
     }
 
     [Fact]

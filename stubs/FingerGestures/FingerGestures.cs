@@ -18,7 +18,7 @@ public class FingerGestures : MonoBehaviour
     }
 }
 
-public enum GestureRecognitionState { Ready, Started, InProgress, Failed, Ended }
+public enum GestureRecognitionState { Ended }
 
 public abstract class Gesture
 {

@@ -1,6 +1,5 @@
 // Stand-in for the FingerGestures input package: taps and swipes recognised from the engine's touches.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class GestureRecognizerTS<T> : MonoBehaviour where T : Gesture
@@ -9,48 +8,32 @@ public abstract class GestureRecognizerTS<T> : MonoBehaviour where T : Gesture
 
     public event Action<T> OnGesture;
 
-    Dictionary<int, Vector2> starts;
+    Vector2? start;
 
+    // One touch: its start is kept from Began (or its first frame) to Ended.
     protected void Update()
     {
-        if (starts == null)
+        if (Input.touchCount == 0)
         {
-            starts = new Dictionary<int, Vector2>();
+            start = null;
+            return;
         }
-        var present = new HashSet<int>();
-        for (int i = 0; i < Input.touchCount; i++)
+        Touch touch = Input.GetTouch(0);
+        if (touch.phase == TouchPhase.Began || start == null)
         {
-            Touch touch = Input.GetTouch(i);
-            int finger = touch.fingerId;
-            present.Add(finger);
-            if (touch.phase == TouchPhase.Began || !starts.ContainsKey(finger))
+            start = touch.position;
+        }
+        if (touch.phase == TouchPhase.Ended)
+        {
+            T gesture = Recognise(start.Value, touch.position);
+            start = null;
+            if (gesture != null)
             {
-                starts[finger] = touch.phase == TouchPhase.Began ? touch.position : touch.position - touch.deltaPosition;
-            }
-            if (touch.phase == TouchPhase.Ended)
-            {
-                Vector2 start = starts[finger];
-                starts.Remove(finger);
-                T gesture = Recognise(start, touch.position);
-                if (gesture != null)
+                gesture.State = GestureRecognitionState.Ended;
+                if (OnGesture != null)
                 {
-                    gesture.State = GestureRecognitionState.Ended;
-                    if (OnGesture != null)
-                    {
-                        OnGesture(gesture);
-                    }
+                    OnGesture(gesture);
                 }
-            }
-            else if (touch.phase == TouchPhase.Canceled)
-            {
-                starts.Remove(finger);
-            }
-        }
-        foreach (int finger in new List<int>(starts.Keys))
-        {
-            if (!present.Contains(finger))
-            {
-                starts.Remove(finger);
             }
         }
     }

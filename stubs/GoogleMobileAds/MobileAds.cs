@@ -12,9 +12,9 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum Gender { Unknown, Male, Female }
+    public enum Gender { Unknown }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { Top, Bottom }
 
     public class AdRequest
     {
@@ -92,7 +92,5 @@ namespace GoogleMobileAds.Api
 
     public class Reward : System.EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 }

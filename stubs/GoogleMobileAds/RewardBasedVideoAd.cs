@@ -30,7 +30,7 @@ namespace GoogleMobileAds.Api
 
         protected override void Closing()
         {
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

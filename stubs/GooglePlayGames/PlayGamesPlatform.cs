@@ -55,16 +55,6 @@ namespace GooglePlayGames
             get { return user; }
         }
 
-        public void Authenticate(ILocalUser user, Action<bool> callback)
-        {
-            user.Authenticate(callback);
-        }
-
-        public void Authenticate(ILocalUser user, Action<bool, string> callback)
-        {
-            user.Authenticate(callback);
-        }
-
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             Log("Play Games score " + score + " reported to " + board);
@@ -89,75 +79,9 @@ namespace GooglePlayGames
             Debug.Log("Play Games achievements shown");
         }
 
-        public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
-        {
-            if (callback != null)
-            {
-                callback(new IUserProfile[0]);
-            }
-        }
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
-
-        public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-        {
-            if (callback != null)
-            {
-                callback(new IAchievementDescription[0]);
-            }
-        }
-
-        public void LoadAchievements(Action<IAchievement[]> callback)
-        {
-            if (callback != null)
-            {
-                callback(new IAchievement[0]);
-            }
-        }
-
-        public IAchievement CreateAchievement()
-        {
-            return null;
-        }
-
-        public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-        {
-            if (callback != null)
-            {
-                callback(new IScore[0]);
-            }
-        }
-
-        public void LoadScores(ILeaderboard board, Action<bool> callback)
-        {
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
-
         public ILeaderboard CreateLeaderboard()
         {
             return null;
-        }
-
-        public void LoadFriends(ILocalUser user, Action<bool> callback)
-        {
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
-
-        public bool GetLoading(ILeaderboard board)
-        {
-            return false;
         }
 
         internal static void Log(string message)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { TopLeft, Center, Midline }
+    public enum TextAlignmentOptions { TopLeft, Midline }
 
     public class TextMeshPro : MonoBehaviour
     {

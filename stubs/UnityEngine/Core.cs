@@ -100,8 +100,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public string tag { get; set; } = "Untagged";
 
         public Scene scene => new Scene(transform.root.gameObject.sceneName);
@@ -272,8 +270,6 @@ namespace UnityEngine
         public GameObject gameObject => owner;
 
         public Transform transform => owner.transform;
-
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public bool CompareTag(string t) => owner.CompareTag(t);
 

@@ -386,7 +386,6 @@ namespace UnityEngine
                     asyncLoads.Remove(op);
                     LoadScene(op.sceneName, op.mode);
                     op.progress = 1f;
-                    op.isDone = true;
                 }
             }
             if (pendingLoad != null)

@@ -6,19 +6,17 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, A, D, S, W, Space, Return, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, Print,
+        None, A, D, Space, LeftArrow, RightArrow, Print,
     }
 
     public enum TouchPhase
     {
-        Began, Moved, Stationary, Ended, Canceled,
+        Began, Moved, Ended,
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }

@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
-        internal virtual (Vector3 min, Vector3 max) Box()
+        internal (Vector3 min, Vector3 max) Box()
         {
             var half = Abs(transform.lossyScale) * 0.5f;
             return (transform.position - half, transform.position + half);
@@ -32,22 +32,11 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
-        public Vector3 size = Vector3.one;
-
-        internal override (Vector3 min, Vector3 max) Box()
-        {
-            var c = transform.position + Vector3.Scale(center, transform.lossyScale);
-            var half = Abs(Vector3.Scale(size, transform.lossyScale)) * 0.5f;
-            return (c - half, c + half);
-        }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics

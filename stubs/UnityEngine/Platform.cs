@@ -160,10 +160,7 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
         }
-
-        public string url { get; }
     }
 
     public static class GUIUtility
@@ -182,8 +179,5 @@ namespace AOT
     [AttributeUsage(AttributeTargets.Method)]
     public class MonoPInvokeCallbackAttribute : Attribute
     {
-        public MonoPInvokeCallbackAttribute(Type type)
-        {
-        }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
         internal string sceneName;
         internal SceneManagement.LoadSceneMode mode;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

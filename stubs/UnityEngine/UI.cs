@@ -56,17 +56,7 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        float m_Value;
-
-        public float minValue = 0f;
-
-        public float maxValue = 1f;
-
-        public float value
-        {
-            get { return m_Value; }
-            set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
-        }
+        public float value;
     }
 
     public class ScrollRect : MonoBehaviour
