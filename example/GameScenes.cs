@@ -11,13 +11,21 @@ public static class GameScenes
 {
     public static void Register()
     {
-        var entryPreloads = new[] { SocialCenterPrefab(), AudioManagerPrefab(), AdManagerPrefab(), DreamloPrefab(), GamePrefab(), AppDelegatePrefab() };
+        var entryPreloads = new[] { Prefab<SocialPlatformCenter>(), AudioManagerPrefab(), AdManagerPrefab(), DreamloPrefab(), Prefab<Game>(), Prefab<DancingBallAppDelegate>() };
         var main = new MainGamePrefabs();
         Engine.RegisterScene("Entry", () => BuildEntry(entryPreloads));
         Engine.RegisterScene("MainGame", () => BuildMainGame(main));
     }
 
     // ---- helpers ----
+
+    // A prefab named after its one component.
+    static GameObject Prefab<T>() where T : Component
+    {
+        var go = Engine.NewPrefab(typeof(T).Name);
+        go.AddComponent<T>();
+        return go;
+    }
 
     public static GameObject Child(GameObject parent, string name, float x = 0, float y = 0, float z = 0)
     {
@@ -64,13 +72,6 @@ public static class GameScenes
         root.AddComponent<Canvas>();
         Child(root, "Slider").AddComponent<Slider>();
         root.AddComponent<AppEntry>().preloads = preloads;
-    }
-
-    static GameObject SocialCenterPrefab()
-    {
-        var go = Engine.NewPrefab("SocialPlatformCenter");
-        go.AddComponent<SocialPlatformCenter>();
-        return go;
     }
 
     static GameObject AudioManagerPrefab()
@@ -163,20 +164,6 @@ public static class GameScenes
         panel.editPlayerNamePanel = namePanel;
         ButtonOn(go, "EditNameButton", panel.OnClickEditPlayerName);
         ButtonOn(go, "CloseButton", panel.OnClickClose);
-        return go;
-    }
-
-    static GameObject GamePrefab()
-    {
-        var go = Engine.NewPrefab("Game");
-        go.AddComponent<Game>();
-        return go;
-    }
-
-    static GameObject AppDelegatePrefab()
-    {
-        var go = Engine.NewPrefab("DancingBallAppDelegate");
-        go.AddComponent<DancingBallAppDelegate>();
         return go;
     }
 

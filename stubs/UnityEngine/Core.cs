@@ -186,30 +186,29 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            var all = GetComponentsInChildren<T>(includeInactive);
+            var all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(this, list, includeInactive, true);
+            Collect(this, list);
             return list.ToArray();
         }
 
-        // The object it is called on is always searched; includeInactive decides only which children are.
-        static void Collect<T>(GameObject go, List<T> list, bool includeInactive, bool self = false)
+        // The object it is called on is always searched, its children only while active.
+        static void Collect<T>(GameObject go, List<T> list)
         {
-            if (!self && !includeInactive && !go.activeInHierarchy)
-            {
-                return;
-            }
             list.AddRange(go.GetComponents<T>());
             foreach (var child in go.transform.children.ToArray())
             {
-                Collect(child.gameObject, list, includeInactive);
+                if (child.gameObject.activeInHierarchy)
+                {
+                    Collect(child.gameObject, list);
+                }
             }
         }
 
@@ -277,9 +276,9 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => owner.GetComponents<T>();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
 
