@@ -160,7 +160,7 @@ public class AudioManager : MonoBehaviour
             try
             {
                 Instance.effectPlayer.volume = 1;
-                Instance.bgmPlayer.mute = false;
+                Instance.effectPlayer.mute = false;
                 Instance.effectPlayer.PlayOneShot(effectClip, vol * volume);
             }
             catch (System.Exception e)

@@ -9,8 +9,10 @@ public sealed class DelayInvoker
 		this.processor = processor;
 	}
 	public void StopInvoke(){
-		processor.enabled = false;
-		UnityEngine.Object.Destroy (processor.gameObject);
+		if (processor != null) {
+			processor.enabled = false;
+			UnityEngine.Object.Destroy (processor.gameObject);
+		}
 	}
 	public void InvokeNow(){
 		processor.InvokeAction ();

@@ -73,6 +73,7 @@ public class GameItemGenerator : MonoBehaviour, ItemPool<GameItem>.IsItemAvailab
             var pos = transform.position;
             pos.z += blockSpawnIntervalDistance;
             transform.position = pos;
+            Update();
         }
     }
 

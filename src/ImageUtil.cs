@@ -9,6 +9,7 @@ public class ImageUtil : MonoBehaviour
         string timeCode = System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss");//获取日期和时间
         string fileName = Path.Combine(Application.persistentDataPath, timeCode + ".png");
         byte[] bytes = texture2D.EncodeToPNG();
+        Destroy(texture2D);
         File.WriteAllBytes(fileName, bytes);
         return new System.Uri(fileName);
     }

@@ -45,6 +45,11 @@ public class LeaderboardPanel4399 : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        Game4399Bridge.getRankingCallback -= Game4399Bridge_getRankingCallback;
+    }
+
     public void OnClickClose()
     {
         Destroy(gameObject);

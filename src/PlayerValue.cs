@@ -13,6 +13,7 @@ public class PlayerValue : MonoBehaviour
     public int warningLimitValue;    
 
     Tweener flash;
+    DelayInvoker stopFlash;
 
     private void Awake()
     {
@@ -40,8 +41,8 @@ public class PlayerValue : MonoBehaviour
 
     public void StartFlashWarning()
     {
-        // Restarting kills a running fade. After 2 seconds StopFlashWarning puts back the color
-        // for the stored value.
+        // Restarting kills a running fade and the pending stop. After 2 seconds StopFlashWarning
+        // puts back the color for the stored value.
         if (flash != null)
         {
             flash.Kill();
@@ -52,7 +53,11 @@ public class PlayerValue : MonoBehaviour
 
         // 계속 반짝거리게 해준다.
         enabled = true;
-        this.DelayInvoke(2f, () => StopFlashWarning());
+        if (stopFlash != null)
+        {
+            stopFlash.StopInvoke();
+        }
+        stopFlash = this.DelayInvoke(2f, () => StopFlashWarning());
     }
 
     private void StopFlashWarning()

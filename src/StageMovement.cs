@@ -4,10 +4,15 @@ using UnityStandardAssets.CrossPlatformInput;
 public class StageMovement : MonoBehaviour {
     public float movedSpeed = 0.05f;
     /// <summary>
-    /// Set once, when the component is created. At 1600 px wide it is 2, doubling the step to 0.1
+    /// Set once, in Awake. At 1600 px wide it is 2, doubling the step to 0.1
     /// per physics tick at full input.
     /// </summary>
-    private float speedScale = Screen.width / 800f;
+    private float speedScale;
+
+    void Awake()
+    {
+        speedScale = Screen.width / 800f;
+    }
 
     // Update is called once per frame
     void FixedUpdate()

@@ -19,6 +19,7 @@ public class StageTappedAnim : MonoBehaviour {
         this.colorRenderer.material.DOColor(color,0.5f);
         this.transform.DOScale(Vector3.one, 0.5f)
             .onComplete = () => {
+            Destroy(this.colorRenderer.material);
             Destroy(this.gameObject);
         };
     }

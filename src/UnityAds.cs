@@ -20,9 +20,9 @@ public class UnityAds : MonoBehaviour
 
     public bool PlayUnityAd (bool reward, ShowOptions options)
     {
-        if (Advertisement.IsReady ())
+        string placementId = reward ? "rewardedVideo" : "video";
+        if (Advertisement.IsReady (placementId))
         {
-            string placementId = reward ? "rewardedVideo" : "video";
             Advertisement.Show (placementId, options);
 
             return true;

@@ -47,6 +47,7 @@ public class ComponentTests : GameTest
         // Each click is heard but the one that switched the sound off.
         Assert.Equal(3, Count("Audio: one-shot Click volume=1"));
         AudioManager.MuteBGM();
+        AudioManager.PlayEffect(new AudioClip("Hit"));
         Assert.True(bgm.mute);
         AudioManager.UnmuteBGM();
         AudioManager.StopBGM();

@@ -25,7 +25,7 @@ namespace UnityEngine.Advertisements
             Debug.Log("Unity Ads initialised: " + gameId + (testMode ? " (test mode)" : ""));
         }
 
-        public static bool IsReady()
+        public static bool IsReady(string placementId = null)
         {
             return initialized;
         }
