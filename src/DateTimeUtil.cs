@@ -15,7 +15,7 @@ public class DateTimeUtil
 	{
 		get
 		{
-			return (DateTime.Now.ToUniversalTime().Ticks-621355968000000000)/10000000d;
+			return (DateTime.Now.ToUniversalTime().Ticks - DateTime.UnixEpoch.Ticks) / (double)TimeSpan.TicksPerSecond;
 		}
 	}
 }
