@@ -184,8 +184,7 @@ public class AudioManager : MonoBehaviour
 
     public static void PlayBGM(AudioClip bgm, float volume = 1)
     {
-        var v = IsMusicOn;
-        if (v && bgm != null)
+        if (IsMusicOn && bgm != null)
         {
             Instance.bgmPlayer.loop = true;
             Instance.bgmPlayer.mute = false;

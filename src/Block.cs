@@ -78,8 +78,8 @@ public class Block : GameItem
 
     public override void Spawn(Vector3 spawnPosition)
     {
-        var a = System.Math.Min(Level.currentLevel.blockValueRange.end, Level.maxBlockValue);
-        Spawn(spawnPosition, this.RandomRange(Level.currentLevel.blockValueRange.start, a));
+        var end = System.Math.Min(Level.currentLevel.blockValueRange.end, Level.maxBlockValue);
+        Spawn(spawnPosition, this.RandomRange(Level.currentLevel.blockValueRange.start, end));
     }
 
     public override bool IsItemAvailable()

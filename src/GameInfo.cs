@@ -19,10 +19,7 @@ public class GameInfo
     {
         get
         {
-            string v = PlayerPrefs.GetString("FirstLaunchDateTimeTicks", "0");
-            long ti = long.Parse(v);
-            System.DateTime valueOfTicks = new System.DateTime(ti);
-            return valueOfTicks;
+            return new System.DateTime(long.Parse(PlayerPrefs.GetString("FirstLaunchDateTimeTicks", "0")));
         }
 
         set

@@ -97,7 +97,7 @@ public class GameItemGenerator : MonoBehaviour, ItemPool<GameItem>.IsItemAvailab
 
     void GenerateOneItem(int prefab, int index)
     {
-        var b = GetGameItem(prefab).GetComponent<GameItem>();
+        var b = GetGameItem(prefab);
         var p = GetSpawnPosition(prefab, index);
         p.z = lastSpawnPosZ;
         b.Spawn(p);

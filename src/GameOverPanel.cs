@@ -76,7 +76,7 @@ public class GameOverPanel : MonoBehaviour {
         {
             enabled = false;
             adTime = System.DateTime.Now;
-            AdManagerExtensionInsertTypeAdHub.GetInsertTypeAdHub(AdManager.Instance).onInsertTypeAdClosed += OnInsertTypeAdClosed; ;
+            AdManagerExtensionInsertTypeAdHub.GetInsertTypeAdHub(AdManager.Instance).onInsertTypeAdClosed += OnInsertTypeAdClosed;
         }
     }
 
@@ -98,7 +98,7 @@ public class GameOverPanel : MonoBehaviour {
         replayImage.gameObject.SetActive(newRecord);
         replayTimingText.text = null;
         enabled = true;
-        (gameObject as GameObject).SetActive(true);
+        gameObject.SetActive(true);
         mask.gameObject.SetActive(!newRecord);
         this.DelayInvoke(0.2f,()=>
         {

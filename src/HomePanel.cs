@@ -25,13 +25,12 @@ public class HomePanel : MonoBehaviour {
         }
         set
         {
-            int v = value;
-            PlayerSettingRW.setPlayerValue("HomeBallzBadge", v);
+            PlayerSettingRW.setPlayerValue("HomeBallzBadge", value);
             var badge = ballzButton.transform.Find("Badge");
-            if (v > 0)
+            if (value > 0)
             {
                 badge.gameObject.SetActive(true);
-                badge.Find("Text").GetComponent<Text>().text = v.ToString();
+                badge.Find("Text").GetComponent<Text>().text = value.ToString();
             }
             else
             {

@@ -63,6 +63,6 @@ public class LeaderboardPanel4399 : MonoBehaviour
     public static void ShowLeaderboardPanel()
     {
         Canvas canvasRoot = FindObjectOfType<Canvas>();
-        GameObject go = GameObject.Instantiate(Game4399.Instance.leaderBoardPrefab, canvasRoot.transform);
+        GameObject.Instantiate(Game4399.Instance.leaderBoardPrefab, canvasRoot.transform);
     }
 }

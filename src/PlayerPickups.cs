@@ -5,9 +5,9 @@ public class PlayerPickups : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         // Pick disables the pickup's collider, so each pickup only adds its value once.
-        if (other.GetComponent<Collider>().CompareTag("Pickup"))
+        if (other.CompareTag("Pickup"))
         {            
-            Pickup pickup = other.GetComponent<Collider>().GetComponent<Pickup>();
+            Pickup pickup = other.GetComponent<Pickup>();
             GetComponent<PlayerHealth>().PickValue(pickup.Pick());
         }
     }

@@ -6,7 +6,7 @@ public class SkyBallzPanel : MonoBehaviour {
     public void ShowPanel(System.Action panelCloseAction)
     {
         this.panelCloseAction = panelCloseAction;
-        (gameObject as GameObject).SetActive(true);
+        gameObject.SetActive(true);
     }
     public void OnClickHome()
     {
@@ -15,7 +15,7 @@ public class SkyBallzPanel : MonoBehaviour {
 
     void ClosePanel()
     {
-        (gameObject as GameObject).SetActive(false);
+        gameObject.SetActive(false);
         if (panelCloseAction != null)
         {
             panelCloseAction.Invoke();

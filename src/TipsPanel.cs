@@ -14,7 +14,7 @@ public class TipsPanel : MonoBehaviour {
 
     void ClosePanel()
     {
-        (gameObject as GameObject).SetActive(false);
+        gameObject.SetActive(false);
         if (closeCallback != null)
         {
             closeCallback.Invoke();
@@ -25,7 +25,7 @@ public class TipsPanel : MonoBehaviour {
     public void ShowPanel(System.Action closeCallback = null)
     {
         this.closeCallback = closeCallback;
-        (gameObject as GameObject).SetActive(true);
+        gameObject.SetActive(true);
     }
 
     public static TipsPanel GetPanel(GameObject tipsPanelPrefab, Canvas canvas)
